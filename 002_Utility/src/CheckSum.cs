@@ -1,0 +1,65 @@
+using System;
+using System.Security.Cryptography;
+
+namespace Utility
+{
+    public class CheckSum
+    {
+        public static string Generate(MessageItem_0_1_0 messageItem)
+        {
+            
+
+            //3. save current hash-string of messageItem
+            string storedHash = messageItem.CheckSum;
+
+            //2. reset current checksum
+            messageItem.CheckSum = null;
+
+            //1. calculate checksum
+
+            //serialize messageItem (but now without checksum)
+            byte[] serialized = Utility.Serialize(messageItem);
+
+            String generatedHash = Convert.ToBase64String(Utility.HashValue(serialized, Utility.HashEnum.HashOnly));
+
+
+            messageItem.CheckSum = storedHash;
+
+            return generatedHash;
+
+        }
+
+        public static string Generate(MessageItem messageItem)
+        {
+            
+
+            //3. save current hash-string of messageItem
+            string storedHash = messageItem.CheckSum;
+
+            //2. reset current checksum
+            messageItem.CheckSum = null;
+
+            //1. calculate checksum
+
+            //serialize messageItem (but now without checksum)
+            byte[] serialized = Utility.Serialize(messageItem);
+
+            String generatedHash = Convert.ToBase64String(Utility.HashValue(serialized, Utility.HashEnum.HashOnly));
+
+
+            messageItem.CheckSum = storedHash;
+
+            return generatedHash;
+
+        }
+
+        public static string Generate(object serializeableObject)
+        {
+
+            //serialize object
+            byte[] serialized = Utility.Serialize(serializeableObject);
+
+            return Convert.ToBase64String(Utility.HashValue(serialized, Utility.HashEnum.HashOnly));
+        }
+    }
+}
