@@ -32,7 +32,8 @@ namespace Utility
             {
                 Error,
                 Success,
-                Warning
+                Warning,
+                Unknown
             }
         }
     }
