@@ -75,7 +75,7 @@ namespace AutoUpdater
             return directories;
         }
 
-        private static bool IsProtectedDirectory(string directory)
+        public static bool IsProtectedDirectory(string directory)
         {
             directory = NormalizeDirectoryName(directory);
             // Example: with a temporary directory of C:\App\Temp, the path c:\app\temp\x\
