@@ -71,13 +71,14 @@ namespace AutoUpdater
                 }
                 byte[] compressed = File.ReadAllBytes(packagePath);
                 CheckHash(compressed, UpdateInfo.CompressedHash, "compressed");
-                var uncompressed = new MemoryStream();
+                var stream = new MemoryStream();
                 using (var gzip = new GZipStream(new MemoryStream(compressed), CompressionMode.Decompress))
                 {
-                    gzip.CopyTo(uncompressed);
+                    gzip.CopyTo(stream);
                 }
-                CheckHash(uncompressed.ToArray(), UpdateInfo.UncompressedHash, "uncompressed");
-                var files = (Dictionary<string, byte[]>)Utility.Utility.Deserialize(uncompressed.ToArray());
+                byte[] uncompressed = stream.ToArray();
+                CheckHash(uncompressed, UpdateInfo.UncompressedHash, "uncompressed");
+                var files = (Dictionary<string, byte[]>)Utility.Utility.Deserialize(uncompressed);
 
                 Directory.CreateDirectory(Settings.ProgramBackupDirectory);
                 DirectoryHandler.ClearProtectedDirectories(Settings.ProgramBackupDirectory);
