@@ -60,9 +60,11 @@ namespace AutoUpdater
                 }
             }
 
+            // A directory that holds a protected directory is emptied above but not deleted.
             foreach (string protectedDirectory in directories)
             {
-                if (!IsProtectedDirectory(protectedDirectory) && Directory.Exists(protectedDirectory))
+                if (!IsProtectedDirectory(protectedDirectory) && Directory.Exists(protectedDirectory) &&
+                    !directories.Exists(nested => IsProtectedDirectory(nested) && nested.StartsWith(protectedDirectory + Path.DirectorySeparatorChar)))
                 {
                     Directory.Delete(protectedDirectory, true);
                 }
@@ -77,12 +79,12 @@ namespace AutoUpdater
 
         public static bool IsProtectedDirectory(string directory)
         {
-            directory = NormalizeDirectoryName(directory);
+            directory = NormalizeDirectoryName(directory) + Path.DirectorySeparatorChar;
             // Example: with a temporary directory of C:\App\Temp, the path c:\app\temp\x\
-            // normalizes to C:\APP\TEMP\X, which starts with C:\APP\TEMP and so counts as
-            // protected.
-            if (directory.StartsWith(NormalizeDirectoryName(Settings.ProgramTemporaryDirectory)) ||
-                directory.StartsWith(NormalizeDirectoryName(Settings.ProgramBackupDirectory)))
+            // normalizes to C:\APP\TEMP\X\, which starts with C:\APP\TEMP\ and so counts as
+            // protected; C:\APP\TEMPX\ does not.
+            if (directory.StartsWith(NormalizeDirectoryName(Settings.ProgramTemporaryDirectory) + Path.DirectorySeparatorChar) ||
+                directory.StartsWith(NormalizeDirectoryName(Settings.ProgramBackupDirectory) + Path.DirectorySeparatorChar))
             {
                 return true;
             }
