@@ -61,10 +61,11 @@ namespace AutoUpdater
             }
 
             // A directory that holds a protected directory is emptied above but not deleted.
+            List<string> protectedDirectories = directories.FindAll(IsProtectedDirectory);
             foreach (string protectedDirectory in directories)
             {
                 if (!IsProtectedDirectory(protectedDirectory) && Directory.Exists(protectedDirectory) &&
-                    !directories.Exists(nested => IsProtectedDirectory(nested) && nested.StartsWith(protectedDirectory + Path.DirectorySeparatorChar)))
+                    !protectedDirectories.Exists(nested => nested.StartsWith(protectedDirectory + Path.DirectorySeparatorChar)))
                 {
                     Directory.Delete(protectedDirectory, true);
                 }
