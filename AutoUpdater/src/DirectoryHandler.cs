@@ -52,30 +52,29 @@ namespace AutoUpdater
                 ClearDirectory(directory);
             }
 
-            foreach (string protectedDirectory in directories)
+            foreach (string nestedDirectory in directories)
             {
-                if (!IsProtectedDirectory(protectedDirectory))
+                if (!IsProtectedDirectory(nestedDirectory))
                 {
-                    ClearDirectory(protectedDirectory);
+                    ClearDirectory(nestedDirectory);
                 }
             }
 
             // A directory that holds a protected directory is emptied above but not deleted.
             List<string> protectedDirectories = directories.FindAll(IsProtectedDirectory);
-            foreach (string protectedDirectory in directories)
+            foreach (string nestedDirectory in directories)
             {
-                if (!IsProtectedDirectory(protectedDirectory) && Directory.Exists(protectedDirectory) &&
-                    !protectedDirectories.Exists(nested => nested.StartsWith(protectedDirectory + Path.DirectorySeparatorChar)))
+                if (!IsProtectedDirectory(nestedDirectory) && Directory.Exists(nestedDirectory) &&
+                    !protectedDirectories.Exists(protectedDirectory => protectedDirectory.StartsWith(nestedDirectory + Path.DirectorySeparatorChar)))
                 {
-                    Directory.Delete(protectedDirectory, true);
+                    Directory.Delete(nestedDirectory, true);
                 }
             }
         }
 
         private static List<string> GetNestedDirectories(string directory)
         {
-            var directories = new List<string>(Directory.GetDirectories(directory, "*", SearchOption.AllDirectories));
-            return directories;
+            return new List<string>(Directory.GetDirectories(directory, "*", SearchOption.AllDirectories));
         }
 
         public static bool IsProtectedDirectory(string directory)
