@@ -20,8 +20,8 @@ namespace Utility
         }
         public static byte[] HashValue(byte[] serializedContent, HashEnum resultFormat)
         {
-            var x = System.Security.Cryptography.MD5.Create();
-            var hashValue = x.ComputeHash(serializedContent);
+            var md5 = System.Security.Cryptography.MD5.Create();
+            var hashValue = md5.ComputeHash(serializedContent);
 
             if (resultFormat == HashEnum.HashOnly)
             {
