@@ -9,13 +9,13 @@ namespace Utility
         {
             
 
-            //3. save current hash-string of messageItem
+            //save current hash-string of messageItem
             string storedHash = messageItem.CheckSum;
 
-            //2. reset current checksum
+            //reset current checksum
             messageItem.CheckSum = null;
 
-            //1. calculate checksum
+            //calculate checksum
 
             //serialize messageItem (but now without checksum)
             byte[] serialized = Utility.Serialize(messageItem);
@@ -33,13 +33,13 @@ namespace Utility
         {
             
 
-            //3. save current hash-string of messageItem
+            //save current hash-string of messageItem
             string storedHash = messageItem.CheckSum;
 
-            //2. reset current checksum
+            //reset current checksum
             messageItem.CheckSum = null;
 
-            //1. calculate checksum
+            //calculate checksum
 
             //serialize messageItem (but now without checksum)
             byte[] serialized = Utility.Serialize(messageItem);
