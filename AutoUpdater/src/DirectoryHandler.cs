@@ -64,7 +64,7 @@ namespace AutoUpdater
             List<string> protectedDirectories = directories.FindAll(IsProtectedDirectory);
             foreach (string nestedDirectory in directories)
             {
-                if (!IsProtectedDirectory(nestedDirectory) && Directory.Exists(nestedDirectory) &&
+                if (!protectedDirectories.Contains(nestedDirectory) && Directory.Exists(nestedDirectory) &&
                     !protectedDirectories.Exists(protectedDirectory => protectedDirectory.StartsWith(nestedDirectory + Path.DirectorySeparatorChar)))
                 {
                     Directory.Delete(nestedDirectory, true);
